@@ -157,7 +157,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
             {
                 // This is a short-lived client used only for the pre-login columns. It is disposed
                 // here and never touches _apiClient or the connected session.
-                using (var client = new SpCoreApiClient(controller.BaseUri, _certificatePins, trustFirstUse: true))
+                using (var client = new SpCoreApiClient(controller.BaseUri, _certificatePins, allowNotPinned: true))
                 {
                     var result = await client.PreAuthenticateAsync();
 
@@ -221,7 +221,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
             while (true)
             {
                 _apiClient?.Dispose();
-                _apiClient = new SpCoreApiClient(controller.BaseUri, _certificatePins, trustFirstUse: false);
+                _apiClient = new SpCoreApiClient(controller.BaseUri, _certificatePins, allowNotPinned: false);
                 try
                 {
                     return await _apiClient.AuthenticateAsync(username, password);
