@@ -28,6 +28,7 @@ for (var i = 0; i + 1 < args.Length; i += 2)
         default: throw new ArgumentException("Unknown setting " + args[i]);
     }
 }
+var ip = IPAddress.Parse(address);
 var properties = txt.Select(t => t.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
 
 // A new key and certificate at every start, so a restart presents a certificate the program has not pinned.
@@ -41,7 +42,7 @@ var sessions = new HashSet<string>();
 
 var builder = WebApplication.CreateBuilder();
 builder.Logging.ClearProviders();
-builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Parse(address), 443, l => l.UseHttps(certificate)));
+builder.WebHost.ConfigureKestrel(k => k.Listen(ip, 443, l => l.UseHttps(certificate)));
 var app = builder.Build();
 
 bool Signed(string token)
@@ -107,7 +108,7 @@ try
         response.AnswerRecords.Add(new ResourceRecord(serviceType, instance.ToArray(), RecordType.PTR, RecordClass.IN, ttl));
         response.AdditionalRecords.Add(new ServiceResourceRecord(instance, 0, 0, 443, target, ttl));
         response.AdditionalRecords.Add(new TextResourceRecord(instance, txt.Select(t => new CharacterString(t)).ToList(), ttl));
-        response.AdditionalRecords.Add(new IPAddressResourceRecord(target, IPAddress.Parse(address), ttl));
+        response.AdditionalRecords.Add(new IPAddressResourceRecord(target, ip, ttl));
         await mdns.SendAsync(response.ToArray(), received.RemoteEndPoint);
     }
 }

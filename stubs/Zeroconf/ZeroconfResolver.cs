@@ -26,6 +26,7 @@ namespace Zeroconf
             CancellationToken cancellationToken)
         {
             var serviceType = protocol.TrimEnd('.');
+            var suffix = "." + serviceType;
             var query = new Request { RecursionDesired = false };
             query.Questions.Add(new Question(new Domain(serviceType), RecordType.PTR, RecordClass.IN));
 
@@ -63,7 +64,6 @@ namespace Zeroconf
                 var srv = records.OfType<ServiceResourceRecord>().FirstOrDefault(r => SameName(r.Name, instance));
                 if (srv == null)
                     continue;
-                var suffix = "." + serviceType;
                 var host = new Host
                 {
                     DisplayName = instance.EndsWith(suffix, StringComparison.OrdinalIgnoreCase)
