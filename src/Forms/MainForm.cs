@@ -609,13 +609,13 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
                 // Shell execute hands the controller's base URI to the system's default handler,
                 // which is normally the browser. On Unix, Mono's shell execute never runs xdg-open,
                 // so the URI goes to xdg-open directly.
-                var onUnix = Environment.OSVersion.Platform == PlatformID.Unix;
-                Process.Start(new ProcessStartInfo
-                {
-                    FileName = onUnix ? "xdg-open" : controller.BaseUri.ToString(),
-                    Arguments = onUnix ? controller.BaseUri.ToString() : "",
-                    UseShellExecute = !onUnix
-                });
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Unix
+                    ? new ProcessStartInfo("xdg-open", controller.BaseUri.ToString()) { UseShellExecute = false }
+                    : new ProcessStartInfo
+                    {
+                        FileName = controller.BaseUri.ToString(),
+                        UseShellExecute = true
+                    });
             }
             catch (Exception ex)
             {
