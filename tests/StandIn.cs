@@ -10,7 +10,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
 {
     /// <summary>
     /// Runs one stand-in controller (stubs/SpCoreController, its dll named by the setting
-    /// SPCORE_STANDIN) on a loopback address until disposed.
+    /// SPCORE_STANDIN) on a loopback address and port until disposed.
     /// </summary>
     internal sealed class StandIn : IDisposable
     {
@@ -20,10 +20,14 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
 
         private readonly Process _process;
 
-        public StandIn(string address, string name, params string[] txt)
+        public StandIn(string address, string name, params string[] txt) : this(address, 443, name, txt)
         {
-            BaseUri = new Uri($"https://{address}:443/");
-            var args = $"\"{Environment.GetEnvironmentVariable("SPCORE_STANDIN")}\" --address {address} --name \"{name}\""
+        }
+
+        public StandIn(string address, int port, string name, params string[] txt)
+        {
+            BaseUri = new Uri($"https://{address}:{port}/");
+            var args = $"\"{Environment.GetEnvironmentVariable("SPCORE_STANDIN")}\" --address {address} --port {port} --name \"{name}\""
                 + $" --server-name \"{name} server\" --version {Version} --username {Username} --password {Password}"
                 + string.Concat(txt.Select(t => $" --txt \"{t}\""));
             _process = Process.Start(new ProcessStartInfo("dotnet", args)

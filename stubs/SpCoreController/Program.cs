@@ -1,8 +1,10 @@
 // A stand-in for an SP-Core controller device, which this machine does not have. It serves what
 // Open Controller Manager calls: the mDNS answer for _http._tcp.local. with the controller's TXT
-// values, and the REST calls over HTTPS on port 443 with a self-signed certificate made at start.
+// values, and the REST calls over HTTPS (port 443 unless --port says another) with a self-signed
+// certificate made at start.
 // Everything it answers comes from its command line:
-//   --address 127.0.0.2 --name "Controller A" --txt product.type=z9.spcore [--txt key=value ...]
+//   --address 127.0.0.2 [--port 443] --name "Controller A" --txt product.type=z9.spcore [--txt key=value ...]
+//   (a key given again goes into a second TXT record)
 //   --server-name NAME --version 1.2.3 --username USER --password PASS
 using System.Net;
 using System.Net.Sockets;
@@ -12,6 +14,7 @@ using DNS.Protocol;
 using DNS.Protocol.ResourceRecords;
 
 string address = null, name = null, serverName = null, version = null, username = null, password = null;
+var port = 443;
 var txt = new List<string>();
 for (var i = 0; i + 1 < args.Length; i += 2)
 {
@@ -19,6 +22,7 @@ for (var i = 0; i + 1 < args.Length; i += 2)
     switch (args[i])
     {
         case "--address": address = value; break;
+        case "--port": port = int.Parse(value); break;
         case "--name": name = value; break;
         case "--txt": txt.Add(value); break;
         case "--server-name": serverName = value; break;
@@ -29,7 +33,15 @@ for (var i = 0; i + 1 < args.Length; i += 2)
     }
 }
 var ip = IPAddress.Parse(address);
-var properties = txt.Select(t => t.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
+var properties = txt.Select(t => t.Split('=', 2)).GroupBy(p => p[0])
+    .ToDictionary(g => g.Key, g => g.First().Length > 1 ? g.First()[1] : "");
+var records = new List<List<string>> { new() };
+foreach (var t in txt)
+{
+    if (records[^1].Any(r => r.Split('=')[0] == t.Split('=')[0]))
+        records.Add(new());
+    records[^1].Add(t);
+}
 
 // A new key and certificate at every start, so a restart presents a certificate the program has not pinned.
 using var rsa = RSA.Create(2048);
@@ -42,7 +54,7 @@ var sessions = new HashSet<string>();
 
 var builder = WebApplication.CreateBuilder();
 builder.Logging.ClearProviders();
-builder.WebHost.ConfigureKestrel(k => k.Listen(ip, 443, l => l.UseHttps(certificate)));
+builder.WebHost.ConfigureKestrel(k => k.Listen(ip, port, l => l.UseHttps(certificate)));
 var app = builder.Build();
 
 bool Signed(string token)
@@ -92,7 +104,7 @@ using var mdns = new UdpClient();
 mdns.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 mdns.Client.Bind(new IPEndPoint(IPAddress.Any, 5353));
 mdns.JoinMulticastGroup(IPAddress.Parse("224.0.0.251"));
-Console.WriteLine($"ready: {name} at https://{address}:443/");
+Console.WriteLine($"ready: {name} at https://{address}:{port}/");
 
 // The loop ends when the host stops (SIGTERM or Ctrl+C), so the process exits.
 try
@@ -106,8 +118,9 @@ try
         var response = Response.FromRequest(query);
         response.AuthorativeServer = true;
         response.AnswerRecords.Add(new ResourceRecord(serviceType, instance.ToArray(), RecordType.PTR, RecordClass.IN, ttl));
-        response.AdditionalRecords.Add(new ServiceResourceRecord(instance, 0, 0, 443, target, ttl));
-        response.AdditionalRecords.Add(new TextResourceRecord(instance, txt.Select(t => new CharacterString(t)).ToList(), ttl));
+        response.AdditionalRecords.Add(new ServiceResourceRecord(instance, 0, 0, (ushort)port, target, ttl));
+        foreach (var record in records)
+            response.AdditionalRecords.Add(new TextResourceRecord(instance, record.Select(t => new CharacterString(t)).ToList(), ttl));
         response.AdditionalRecords.Add(new IPAddressResourceRecord(target, ip, ttl));
         await mdns.SendAsync(response.ToArray(), received.RemoteEndPoint);
     }
