@@ -21,6 +21,9 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
             using (Controller("127.0.0.11", "Lobby", "SN-11", "IO_CONTROLLER_Z9_SPCORE", "IO_CONTROLLER_PRIMARY"))
             using (new StandIn("127.0.0.13", "Printer", "product.type=printer", "build.brand=PRISALIN", "build.product=SP-Core"))
             using (new StandIn("127.0.0.14", "No brand", "product.type=z9.spcore", "build.product=SP-Core"))
+            // Announces its serial number again in a second TXT record.
+            using (new StandIn("127.0.0.15", "Annex", "product.type=z9.spcore", "build.brand=PRISALIN",
+                "build.product=SP-Core", "serialNumber=SN-15", "serialNumber=SN-15-old"))
             using (var warehouse = Controller("127.0.0.12", "Warehouse", "SN-12", "IO_CONTROLLER_Z9_SPCORE_NEXT", "IO_CONTROLLER_SECONDARY"))
             using (var discovery = new SpCoreDiscoveryService())
             {
@@ -31,11 +34,13 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
 
                 await discovery.StartDiscoveryAsync();
 
-                Assert.Equal(new[] { "127.0.0.11", "127.0.0.12" }, discovered.Select(c => c.HostAddress).OrderBy(a => a));
+                Assert.Equal(new[] { "127.0.0.11", "127.0.0.12", "127.0.0.15" }, discovered.Select(c => c.HostAddress).OrderBy(a => a));
                 var lobby = discovered.Single(c => c.HostAddress == "127.0.0.11");
                 Assert.Equal(new[] { "Lobby", "PRISALIN", "SP-Core", "SN-11", "cfg-SN-11", "IO_CONTROLLER_Z9_SPCORE", "IO_CONTROLLER_PRIMARY" },
                     new[] { lobby.Name, lobby.Brand, lobby.Product, lobby.SerialNumber, lobby.ConfigId, lobby.DevMod, lobby.DevUse });
                 Assert.Equal("IO_CONTROLLER_SECONDARY", discovered.Single(c => c.Name == "Warehouse").DevUse);
+                var annexController = discovered.Single(c => c.Name == "Annex");
+                Assert.Equal("SN-15", annexController.SerialNumber);
 
                 warehouse.Dispose();
                 await discovery.RefreshAsync();

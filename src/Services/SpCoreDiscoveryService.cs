@@ -131,11 +131,12 @@ namespace PRISALIN.Tools.OpenControllerManager.Services
             // Each service announced by a host is checked on its own.
             foreach (var service in host.Services.Values)
             {
-                // Duplicate keys across TXT records make ToDictionary throw, which ends the whole
-                // scan.
+                // A key announced in more than one TXT record keeps its first value (RFC 6763,
+                // section 6.4).
                 var properties = service.Properties
                     .SelectMany(p => p)
-                    .ToDictionary(k => k.Key, v => v.Value);
+                    .GroupBy(p => p.Key)
+                    .ToDictionary(k => k.Key, v => v.First().Value);
 
                 // Only services with exactly this product type are kept, compared
                 // case-sensitively.
