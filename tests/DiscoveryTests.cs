@@ -21,8 +21,8 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
             using (Controller("127.0.0.11", "Lobby", "SN-11", "IO_CONTROLLER_Z9_SPCORE", "IO_CONTROLLER_PRIMARY"))
             using (new StandIn("127.0.0.13", "Printer", "product.type=printer", "build.brand=PRISALIN", "build.product=SP-Core"))
             using (new StandIn("127.0.0.14", "No brand", "product.type=z9.spcore", "build.product=SP-Core"))
-            // Announces its serial number again in a second TXT record.
-            using (new StandIn("127.0.0.15", "Annex", "product.type=z9.spcore", "build.brand=PRISALIN",
+            // Serves on another port and announces its serial number again in a second TXT record.
+            using (var annex = new StandIn("127.0.0.15", 8443, "Annex", "product.type=z9.spcore", "build.brand=PRISALIN",
                 "build.product=SP-Core", "serialNumber=SN-15", "serialNumber=SN-15-old"))
             using (var warehouse = Controller("127.0.0.12", "Warehouse", "SN-12", "IO_CONTROLLER_Z9_SPCORE_NEXT", "IO_CONTROLLER_SECONDARY"))
             using (var discovery = new SpCoreDiscoveryService())
@@ -41,6 +41,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Tests
                 Assert.Equal("IO_CONTROLLER_SECONDARY", discovered.Single(c => c.Name == "Warehouse").DevUse);
                 var annexController = discovered.Single(c => c.Name == "Annex");
                 Assert.Equal("SN-15", annexController.SerialNumber);
+                Assert.Equal(annex.BaseUri, annexController.BaseUri);
 
                 warehouse.Dispose();
                 await discovery.RefreshAsync();

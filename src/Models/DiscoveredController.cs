@@ -16,7 +16,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Models
         public string DevMod { get; set; }
         public string DevUse { get; set; }
 
-        public Uri BaseUri => new Uri($"https://{HostAddress}:{DefaultPort}/");
+        public Uri BaseUri => new Uri($"https://{HostAddress}:{Port}/");
         public string DisplayAddress => HostAddress;
 
         public override string ToString()
