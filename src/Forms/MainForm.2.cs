@@ -320,6 +320,9 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
             finally
             {
                 Cursor = Cursors.Default;
+                // A failed attempt has also dropped the previous client, so the label and controls
+                // are updated on every outcome.
+                UpdateConnectionState();
             }
         }
 
