@@ -90,7 +90,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Services
                 await DiscoverAsync();
 
                 // Removals are reported only after the whole scan finishes. If the scan throws,
-                // none are reported and the snapshot is lost.
+                // none are reported and the snapshot's controllers are put back.
                 foreach (var kvp in previousControllers)
                 {
                     if (!_controllers.ContainsKey(kvp.Key))
@@ -103,6 +103,10 @@ namespace PRISALIN.Tools.OpenControllerManager.Services
             catch (Exception ex)
             {
                 Logger.Error("Refresh error", ex);
+                foreach (var kvp in previousControllers)
+                {
+                    _controllers.TryAdd(kvp.Key, kvp.Value);
+                }
                 DiscoveryError?.Invoke(this, ex);
             }
         }
