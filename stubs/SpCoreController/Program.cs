@@ -14,7 +14,7 @@ using DNS.Protocol;
 using DNS.Protocol.ResourceRecords;
 
 string address = null, name = null, serverName = null, version = null, username = null, password = null;
-var port = 443;
+ushort port = 443;
 var txt = new List<string>();
 for (var i = 0; i + 1 < args.Length; i += 2)
 {
@@ -22,7 +22,7 @@ for (var i = 0; i + 1 < args.Length; i += 2)
     switch (args[i])
     {
         case "--address": address = value; break;
-        case "--port": port = int.Parse(value); break;
+        case "--port": port = ushort.Parse(value); break;
         case "--name": name = value; break;
         case "--txt": txt.Add(value); break;
         case "--server-name": serverName = value; break;
@@ -33,8 +33,6 @@ for (var i = 0; i + 1 < args.Length; i += 2)
     }
 }
 var ip = IPAddress.Parse(address);
-var properties = txt.Select(t => t.Split('=', 2)).GroupBy(p => p[0])
-    .ToDictionary(g => g.Key, g => g.First().Length > 1 ? g.First()[1] : "");
 var records = new List<List<string>> { new() };
 foreach (var t in txt)
 {
@@ -42,6 +40,8 @@ foreach (var t in txt)
         records.Add(new());
     records[^1].Add(t);
 }
+// The first record holds the first value of every key.
+var properties = records[0].Select(t => t.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
 
 // A new key and certificate at every start, so a restart presents a certificate the program has not pinned.
 using var rsa = RSA.Create(2048);
@@ -118,7 +118,7 @@ try
         var response = Response.FromRequest(query);
         response.AuthorativeServer = true;
         response.AnswerRecords.Add(new ResourceRecord(serviceType, instance.ToArray(), RecordType.PTR, RecordClass.IN, ttl));
-        response.AdditionalRecords.Add(new ServiceResourceRecord(instance, 0, 0, (ushort)port, target, ttl));
+        response.AdditionalRecords.Add(new ServiceResourceRecord(instance, 0, 0, port, target, ttl));
         foreach (var record in records)
             response.AdditionalRecords.Add(new TextResourceRecord(instance, record.Select(t => new CharacterString(t)).ToList(), ttl));
         response.AdditionalRecords.Add(new IPAddressResourceRecord(target, ip, ttl));
