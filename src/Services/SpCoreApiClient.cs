@@ -1,13 +1,9 @@
 using System;
 using System.Net.Http;
-using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using log4net;
-using log4net.Core;
-using log4net.Repository.Hierarchy;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using RestSharp;
 
 namespace PRISALIN.Tools.OpenControllerManager.Services
@@ -245,7 +241,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Services
         
         public void Dispose()
         {
-            (_restClient as IDisposable)?.Dispose();
+            _restClient.Dispose();
         }
     }
 }
