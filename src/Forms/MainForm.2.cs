@@ -245,7 +245,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
         {
             // Starts with an empty address and port 443; the entered address becomes both the name
             // and host, and the serial stays empty because nothing was discovered.
-            using (var loginForm = new LoginForm(true, "", 443))
+            using (var loginForm = new LoginForm(true, "", DiscoveredController.DefaultPort))
             {
                 if (loginForm.ShowDialog(this) == DialogResult.OK)
                 {
@@ -270,7 +270,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
         {
             if (username == null || password == null)
             {
-                using (var loginForm = new LoginForm(false, "", 443))
+                using (var loginForm = new LoginForm(false, "", DiscoveredController.DefaultPort))
                 {
                     if (loginForm.ShowDialog(this) != DialogResult.OK) return;
                     username = loginForm.Username;

@@ -350,7 +350,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
 
         private async void BtnConnectManual_Click(object sender, EventArgs e)
         {
-            using (var loginForm = new LoginForm(true, "", 443))
+            using (var loginForm = new LoginForm(true, "", DiscoveredController.DefaultPort))
             {
                 if (loginForm.ShowDialog(this) == DialogResult.OK)
                 {
@@ -374,7 +374,7 @@ namespace PRISALIN.Tools.OpenControllerManager.Forms
             // is shown, so a caller never gets half its own credentials mixed with prompted ones.
             if (username == null || password == null)
             {
-                using (var loginForm = new LoginForm(false, "", 443))
+                using (var loginForm = new LoginForm(false, "", DiscoveredController.DefaultPort))
                 {
                     if (loginForm.ShowDialog(this) != DialogResult.OK)
                     {
